@@ -118,6 +118,7 @@ public class DemoTests : IDisposable {
 		Assert.Contains("I was instantiated.", Picture());
 		Run(null, "wait 1");
 		Assert.True(DialogUI.ended);
+		Assert.Null(GameObject.Find("Dialog(Clone)"));
 		Run(null, "key 1", "wait 1", "key 3", "wait 1");
 		Assert.Contains("I was triggered.", Picture());
 		Run(null, "key 9");
