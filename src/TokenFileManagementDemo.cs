@@ -14,9 +14,9 @@ public class TokenFileManagementDemo : MonoBehaviour {
 	
 	
 	public virtual void Start () {
-		// The save prefix is set here to match the default value of currentSaveSlot, so the label
-		// and the active slot agree from the first frame.
-		DialogUI.API_SetTokenSavePrefix("SAVE SLOT 1");
+		// The save prefix is set here from currentSaveSlot, so the label and the active slot agree
+		// from the first frame.
+		DialogUI.API_SetTokenSavePrefix(currentSaveSlot);
 	}
 	
 	

@@ -96,6 +96,11 @@ public class DemoTests : IDisposable {
 		Assert.Contains("Deleted 3 tokens from SAVE SLOT 1.", Run(null, "press 1", "press 12"));
 		Assert.Contains("No tokens are saved in SAVE SLOT 1.", Run(null, "press 11"));
 		Assert.False(PlayerPrefs.HasKey("SAVE SLOT 1.TokenA"));
+		// A slot set in the inspector is the one used before any slot button.
+		Application.LoadLevel("Token File Management");
+		Application.RunFrame();
+		GameObject.Find("Token File Management").GetComponent<TokenFileManagementDemo>().currentSaveSlot = "SAVE SLOT 3";
+		Assert.Contains("Saved 3 tokens to SAVE SLOT 3.", Run(null, "press 10"));
 	}
 	
 	[Fact]
