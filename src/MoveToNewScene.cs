@@ -10,7 +10,7 @@ public class MoveToNewScene : MonoBehaviour {
 	/// Loads the scene as soon as no dialog is running. An empty levelToLoad disables the load.
 	/// </summary>
 	public virtual void FixedUpdate () {
-		if(typeof(DialogUI) != null && DialogUI.ended) {
+		if(DialogUI.ended) {
 			if(levelToLoad != string.Empty) Application.LoadLevel(levelToLoad);			
 		}
 	}

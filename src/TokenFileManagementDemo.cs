@@ -24,7 +24,7 @@ public class TokenFileManagementDemo : MonoBehaviour {
 		
 		// The controls are hidden while a dialog is running, so slot changes and token actions
 		// cannot start in the middle of one.
-		if(typeof(DialogUI) != null && DialogUI.ended) {
+		if(DialogUI.ended) {
 			
 			GUILayout.Label(" 1) Set Save Slot - Current Save Prefix = " + currentSaveSlot );
 			GUILayout.BeginHorizontal();
