@@ -46,8 +46,6 @@ public class DemoNPC_AndObjectInteraction : MonoBehaviour {
 				transform.LookAt(player);
 				Quaternion rotation = transform.rotation;
 				rotation.x = 0;
-				transform.rotation = rotation;
-				rotation = transform.rotation;
 				rotation.z = 0;
 				transform.rotation = rotation;
 			}

@@ -8,8 +8,7 @@ public class FPS_Info_UI : MonoBehaviour {
 		// corner at any screen width.
 		Rect bounds = new Rect(Screen.width - 230, 30, 220, 400);
 		
-		GUI.color = Color.black;	
-		Color shadowColor = GUI.color;
+		Color shadowColor = Color.black;
 		shadowColor.a = 0.5f;
 		GUI.color = shadowColor;
 		string info = "FPS DEMO INFO \n" + 
