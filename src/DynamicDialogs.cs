@@ -284,8 +284,8 @@ public class DynamicDialogs : MonoBehaviour {
 									false, // fade out dialog when click back or next button
 									false, // use button text for back button
 									12, // message id to link too.
-									new ICallable[] { new CompilerGenerated.CallbackMethod(CallbackMessageAtStart) }, // System.Callable function to call at start of message
-									new ICallable[] { new CompilerGenerated.CallbackMethod(CallbackMessageAtEnd), new CompilerGenerated.CallbackMethod(AnotherCallbackMessageAtEnd) }, // System.Callable function to call at end of message
+									new ICallable[] { new CallbackMethod(CallbackMessageAtStart) }, // System.Callable function to call at start of message
+									new ICallable[] { new CallbackMethod(CallbackMessageAtEnd), new CallbackMethod(AnotherCallbackMessageAtEnd) }, // System.Callable function to call at end of message
 									null, // System.Action function to call at the start of a message
 									null, // System.Action function to call at the end of a message
 									null); // Callback arguments
